@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace SeldeRa.Interfaces
+{
+  public interface ISQLite
+  {
+    SQLiteConnection GetConnection();
+  }
+}

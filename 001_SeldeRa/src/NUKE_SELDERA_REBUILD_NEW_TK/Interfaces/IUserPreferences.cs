@@ -1,0 +1,8 @@
+namespace SeldeRa.Interfaces
+{
+  public interface IUserPreferences
+  {
+    string GetUniqueID();
+  }
+
+}

@@ -1,0 +1,7 @@
+namespace SeldeRa.Model
+{
+    public class CoutClass
+    {
+        public int Count { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using SeldeRa.ViewModel;
+using Telerik.XamarinForms.DataControls.ListView.Commands;
+using Xamarin.Forms;
+
+namespace SeldeRa.other
+{
+    public class CustomRefreshRequestedCommand : ListViewCommand
+    {
+        public CustomRefreshRequestedCommand()
+        {
+            this.Id = CommandId.RefreshRequested;
+        }
+
+        public override bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public override void Execute(object parameter)
+        {
+            // perform refresh and then provide response
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                (this.Owner?.BindingContext as ResolverMyTicketsViewModel)?.OnCliked_MyTickets();
+                this.Owner?.EndRefresh(false);
+            });
+        }
+    }
+}
