@@ -1,4 +1,4 @@
-using static SeldeRa.Model.TicketTemplateIND;
+using SeldeRa.Model.TicketTemplateIND;
 
 namespace SeldeRa.Model
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static SeldeRa.Model.TicketTemplateIND;
+using SeldeRa.Model.TicketTemplateIND;
 
 namespace SeldeRa.Model
 {

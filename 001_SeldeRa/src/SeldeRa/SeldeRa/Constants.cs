@@ -10,7 +10,7 @@ namespace SeldeRa
 {
     public static class Constants
     {
-        public static string BaseApiAddress { get { return "https://appliance.example/"; } }
+        public static string BaseApiAddress { get { return Environment.GetEnvironmentVariable("SELDERA_API_ADDRESS") ?? "https://appliance.example/"; } }
         public static string userid_cs { get { return Settings.userName; } }
         public static string fullname_cs { get { return Settings.fullName; } }
         public static string emialid_cs { get { return Settings.MyEmail; } }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using SeldeRa.Helpers;
+using TicketTemplateIND = SeldeRa.Model.TicketTemplateIND;
 
 namespace SeldeRa.Services
 {

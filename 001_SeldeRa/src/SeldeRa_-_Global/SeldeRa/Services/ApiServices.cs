@@ -43,7 +43,7 @@ namespace SeldeRa.Services
             var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
-            var baseAddress = "https://kbox.belrodor.com";
+            var baseAddress = Constants.BaseApiAddress;
             foreach (var cookie in responseCookies)
             {
                 cookies.Add(new Uri(baseAddress), cookie);
@@ -55,11 +55,11 @@ namespace SeldeRa.Services
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var response = await client.PutAsync("https://kbox.belrodor.com/api/service_desk/tickets/" + ticket.id, content);
+            var response = await client.PutAsync(Constants.BaseApiAddress + "api/service_desk/tickets/" + ticket.id, content);
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             }
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             var respheaddata = response.Headers;
@@ -90,7 +90,7 @@ namespace SeldeRa.Services
             var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
-            var baseAddress = "https://kbox.belrodor.com";
+            var baseAddress = Constants.BaseApiAddress;
             foreach (var cookie in responseCookies)
             {
                 cookies.Add(new Uri(baseAddress), cookie);
@@ -102,11 +102,11 @@ namespace SeldeRa.Services
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var response = await client.PutAsync("https://kbox.belrodor.com/api/service_desk/tickets/" + ticket.id, content);
+            var response = await client.PutAsync(Constants.BaseApiAddress + "api/service_desk/tickets/" + ticket.id, content);
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             }
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             var respheaddata = response.Headers;
@@ -180,7 +180,7 @@ namespace SeldeRa.Services
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
             {
-                cookies.Add(new Uri("https://kbox.belrodor.com/ams/shared/api/security/login"), cookie);
+                cookies.Add(new Uri(Constants.BaseApiAddress + "ams/shared/api/security/login"), cookie);
             }
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
@@ -191,14 +191,14 @@ namespace SeldeRa.Services
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
 
 
-            var response = await client.PostAsync("https://kbox.belrodor.com/api/service_desk/tickets", content);
+            var response = await client.PostAsync(Constants.BaseApiAddress + "api/service_desk/tickets", content);
 
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             var respheaddata = response.Headers;
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
 
             }
 
@@ -230,13 +230,13 @@ namespace SeldeRa.Services
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
             {
-                cookies.Add(new Uri("https://kbox.belrodor.com/ams/shared/api/security/login"), cookie);
+                cookies.Add(new Uri(Constants.BaseApiAddress + "ams/shared/api/security/login"), cookie);
             }
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
-            var URI = "https://kbox.belrodor.com/api/service_desk/tickets/" + ticketid + "?shaping=hd_category shaping  regular,owner limited,submitter limited,hd_ticket_change regular,hd_status regular,hd_ticket All";
+            var URI = Constants.BaseApiAddress + "api/service_desk/tickets/" + ticketid + "?shaping=hd_category shaping  regular,owner limited,submitter limited,hd_ticket_change regular,hd_status regular,hd_ticket All";
 
             var response = await client.GetAsync(new Uri(URI));
 
@@ -247,7 +247,7 @@ namespace SeldeRa.Services
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
 
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.TicketTemplateIND.TicketTemplateIndiaGet>(result);
             }
@@ -264,14 +264,14 @@ namespace SeldeRa.Services
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
             {
-                cookies.Add(new Uri("https://kbox.belrodor.com/ams/shared/api/security/login"), cookie);
+                cookies.Add(new Uri(Constants.BaseApiAddress + "ams/shared/api/security/login"), cookie);
             }
 
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
-            var URI = "https://kbox.belrodor.com/api/service_desk/tickets?filtering=submitter.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
+            var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=submitter.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
 
             var response = await client.GetAsync(new Uri(URI));
 
@@ -282,7 +282,7 @@ namespace SeldeRa.Services
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
 
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.TicketTemplateIND.TicketTemplateIndiaGet>(result);
             }
@@ -299,14 +299,14 @@ namespace SeldeRa.Services
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
             {
-                cookies.Add(new Uri("https://kbox.belrodor.com/ams/shared/api/security/login"), cookie);
+                cookies.Add(new Uri(Constants.BaseApiAddress + "ams/shared/api/security/login"), cookie);
             }
 
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
-            var URI = "https://kbox.belrodor.com/api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
+            var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
 
             var response = await client.GetAsync(new Uri(URI));
 
@@ -317,7 +317,7 @@ namespace SeldeRa.Services
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
 
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.TicketTemplateIND.TicketTemplateIndiaGet>(result);
             }
@@ -342,8 +342,8 @@ namespace SeldeRa.Services
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            var response = await client.PostAsync("https://kbox.belrodor.com/ams/shared/api/security/login", content);
-            responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+            var response = await client.PostAsync(Constants.BaseApiAddress + "ams/shared/api/security/login", content);
+            responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
             IEnumerable<string> hearplist;
@@ -365,14 +365,14 @@ namespace SeldeRa.Services
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
             {
-                cookies.Add(new Uri("https://kbox.belrodor.com/ams/shared/api/security/login"), cookie);
+                cookies.Add(new Uri(Constants.BaseApiAddress + "ams/shared/api/security/login"), cookie);
             }
 
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
-            var URI = "https://kbox.belrodor.com/api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&use_count_only";
+            var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&use_count_only";
 
             var response = await client.GetAsync(new Uri(URI));
 
@@ -383,7 +383,7 @@ namespace SeldeRa.Services
 
             if (response.IsSuccessStatusCode)
             {
-                responseCookies = cookies.GetCookies(new Uri("https://kbox.belrodor.com")).Cast<Cookie>();
+                responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
 
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.CoutClass>(result);
             }
