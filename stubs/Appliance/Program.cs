@@ -11,6 +11,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
 
 public static class Appliance
 {
@@ -29,7 +30,9 @@ public static class Appliance
         var gate = new object();
         int nextTicket = 1, nextChange = 1;
 
-        var app = WebApplication.CreateBuilder(args).Build();
+        var builder = WebApplication.CreateBuilder(args);
+        builder.Services.ConfigureHttpJsonOptions(options => options.SerializerOptions.PropertyNamingPolicy = null);
+        var app = builder.Build();
 
         IResult Error(int status, string description) =>
             Results.Json(new { errorCode = status, errorDescription = description }, statusCode: status);
