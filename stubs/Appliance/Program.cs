@@ -146,12 +146,11 @@ public static class Appliance
                 foreach (var name in new[] { "summary", "status", "resolution" })
                 {
                     if (sent?[name] == null) continue;
-                    var description = name == "status"
-                        ? "Changed ticket Status from \"" + Field(ticket, "status.name") + "\" to \"" + (Field(sent, "status.name") is var to && to != "" ? to : Field(sent, "status.state")) + "\"."
-                        : "Changed ticket " + char.ToUpper(name[0]) + name.Substring(1) + ".";
                     if (JsonNode.DeepEquals(ticket[name], sent[name])) continue;
                     ticket[name] = sent[name].DeepClone();
-                    changed.Add(description);
+                    changed.Add(name == "status"
+                        ? "Changed ticket Status to \"" + Field(sent, "status.state") + "\"."
+                        : "Changed ticket " + char.ToUpper(name[0]) + name.Substring(1) + ".");
                 }
                 ticket["modified"] = Now();
                 if (changed.Count > 0) AddChange(ticket, string.Join(" ", changed), "");
