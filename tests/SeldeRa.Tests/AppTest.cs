@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -6,7 +8,9 @@ using System.Net.Http.Json;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using SeldeRa.Helpers;
 using SeldeRa.Model;
 using SeldeRa.Model.TicketTemplateIND;
@@ -61,6 +65,27 @@ namespace SeldeRa.Tests
         {
             for (var i = 0; i < 300 && !done(); i++) await Task.Delay(50);
             Assert.True(done(), output.ToString());
+        }
+
+        // Runs a command from the UI thread's context, as the device does; true when the view model's
+        // closing IsBusy change (made after the page change) came back to that context.
+        protected static async Task<bool> EndsOnUiThread(INotifyPropertyChanged viewModel, ICommand command)
+        {
+            var ui = new UiContext();
+            var busyChanges = new List<bool>();
+            viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "IsBusy") lock (busyChanges) busyChanges.Add(SynchronizationContext.Current == ui); };
+            var old = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(ui);
+            command.Execute(null);
+            SynchronizationContext.SetSynchronizationContext(old);
+            await WaitFor(() => busyChanges.Count == 2);
+            return busyChanges[1];
+        }
+
+        sealed class UiContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) =>
+                base.Post(_ => { SetSynchronizationContext(this); try { d(state); } finally { SetSynchronizationContext(null); } }, null);
         }
 
         protected int TicketNumber() => int.Parse(Regex.Matches(output.ToString(), @"Your Ticket Number is: (\d+)").Last().Groups[1].Value);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using SeldeRa.Helpers;
+using SeldeRa.Model;
 using SeldeRa.Services;
 using SeldeRa.View;
 using SeldeRa.ViewModel.ITIssue;
@@ -114,6 +115,9 @@ namespace SeldeRa.Tests
                 "Issue type : VPN Account Issue/Disable",
                 "Issue type : Poor Performance of E1",
             }, (await new TORRATRODataServices().ListofAllMyOpenTickets()).Take(4).Select(t => t.title));
+
+            Answer("Ok");
+            Assert.True(await new TORRATRODataServices().SendMailTORRATRO(new IssueCategory { ID = 2603, Issue_Category = "Troubleshooting::E1" }, "E1 issue", "Medium"));
         }
     }
 }

@@ -67,6 +67,9 @@ namespace SeldeRa.Tests
             await Report("Poor Performance of E1");
             await SignIn("support_owner", "owner-pass");
             Assert.True(Field<Button>(Shown, "Resolver").IsVisible);
+
+            Settings.csrf_token = "stale";
+            Assert.Equal(0, await new Services.ApiServices().CountOwnerTickets());
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
+using SeldeRa.Helpers;
 using SeldeRa.Services;
 using SeldeRa.View;
 using SeldeRa.View.Tickets;
@@ -50,6 +51,9 @@ namespace SeldeRa.Tests
             Call(page, "onItemSelected", listView, new SelectedItemChangedEventArgs(chosen));
             Assert.Null(listView.SelectedItem);
             Assert.Same(chosen, ((MyTicketSubViewModel)Assert.IsType<MyTicketSub_pg>(Shown).BindingContext).MyTickets);
+
+            Settings.csrf_token = "stale";
+            Assert.Null(await services.ListofAllMyOpenTickets());
         }
 
         [Fact]
@@ -77,6 +81,9 @@ namespace SeldeRa.Tests
             var chosen = list.MyTickets.First();
             Call(page, "ListViewSelectionChanged", null, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, chosen));
             Assert.Same(chosen, ((MyTicketSubViewModel)Assert.IsType<MyTicketSub_pg>(Shown).BindingContext).MyTickets);
+
+            Settings.csrf_token = "stale";
+            Assert.Null(await services.ListofAllMyOpenTickets_Resolver());
         }
 
         [Fact]
@@ -110,6 +117,11 @@ namespace SeldeRa.Tests
             Assert.Equal(new[] { "Changed ticket Summary.", "Ticket Created" }, history.changes.Select(c => c.description));
             Assert.Equal(new[] { false, true }, history.changes.Select(c => c.CommentVisibility));
             Assert.Equal("Screen is blank", history.changes[1].comment);
+
+            Settings.csrf_token = "stale";
+            var refused = (TicketHistoryViewModel)new TicketHistory_pg(Shown.Navigation, ticket).BindingContext;
+            await WaitFor(() => !refused.IsBusy);
+            Assert.Empty(refused.changes);
         }
 
         [Fact]
@@ -123,7 +135,7 @@ namespace SeldeRa.Tests
 
             var home = Application.Current.MainPage;
             update.newSummary = "New words";
-            update.OnClickEditTicket.Execute(null);
+            Assert.True(await EndsOnUiThread(update, update.OnClickEditTicket));
             await WaitFor(() => Application.Current.MainPage != home && Shown is Torratro_Home_pg);
             Assert.Contains("Ticket Summary has been Updated", output.ToString());
             var summary = (await services.MydetailofTicket(ticket.id)).summary;
@@ -143,7 +155,7 @@ namespace SeldeRa.Tests
 
             var home = Application.Current.MainPage;
             close.MyTickets.resolution = "Replaced the cable";
-            close.OnClickCloseTicket.Execute(null);
+            Assert.True(await EndsOnUiThread(close, close.OnClickCloseTicket));
             await WaitFor(() => Application.Current.MainPage != home && Shown is Torratro_Home_pg);
             Assert.Contains("Ticket has been Closed", output.ToString());
             var saved = await services.MydetailofTicket(ticket.id);

@@ -14,7 +14,7 @@ namespace SeldeRa.other
 		{
 			get
 			{
-				return "http://192.168.137.1/FMILCSD/";
+				return "https://192.168.137.1/FMILCSD/";
 			}
 		}
 

@@ -283,6 +283,7 @@ namespace SeldeRa.Services
                     await Application.Current.MainPage.DisplayAlert("Alert",
                         $"Ticket has been created,\nYou can check your all open tickets in \'My Open Tickets\' tab," +
                         $"\n\nYour Ticket Number is: {result_data.IDs[0]}", "OK");
+                    retrunValue = true;
                 }
                 else
                 {

@@ -252,7 +252,7 @@ namespace SeldeRa.Services
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.TicketTemplateIND.TicketTemplateIndiaGet>(result);
             }
 
-            return TORRATROInfo.Tickets.FirstOrDefault();
+            return TORRATROInfo?.Tickets.FirstOrDefault();
         }
 
         public async Task<IEnumerable<Model.TicketTemplateIND.Ticket>> GetAllMyOpenTickets(TorratroUsers userinfo)
@@ -287,7 +287,7 @@ namespace SeldeRa.Services
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.TicketTemplateIND.TicketTemplateIndiaGet>(result);
             }
 
-            return TORRATROInfo.Tickets;
+            return TORRATROInfo?.Tickets;
         }
 
         public async Task<IEnumerable<Model.TicketTemplateIND.Ticket>> GetAllOpenTickets_Resolver(TorratroUsers userinfo)
@@ -322,7 +322,7 @@ namespace SeldeRa.Services
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.TicketTemplateIND.TicketTemplateIndiaGet>(result);
             }
 
-            return TORRATROInfo.Tickets;
+            return TORRATROInfo?.Tickets;
         }
 
         public async Task<Model.TORRATRO_LoginResponse> LoginApiAsync( string myuserName, string mypassword )
@@ -388,7 +388,7 @@ namespace SeldeRa.Services
                 TORRATROInfo = JsonConvert.DeserializeObject<Model.CoutClass>(result);
             }
 
-            return TORRATROInfo.Count;
+            return TORRATROInfo?.Count ?? 0;
         }
 
     }

@@ -65,7 +65,7 @@ namespace SeldeRa.ViewModel
                 {
                     IsBusy = true;
                     if (!string.IsNullOrEmpty(newSummary)) {
-                        if (await obj1.UpdateEdit(MyTickets, _newSummary).ConfigureAwait(false))
+                        if (await obj1.UpdateEdit(MyTickets, _newSummary).ConfigureAwait(true))
                         {
                             App.Current.MainPage = new NavigationPage(new View.Torratro_Home_pg(_navigation, Settings.fullName));
                         }                    

@@ -96,7 +96,7 @@ namespace SeldeRa.ViewModel
             IsBusy = true;
             var myOpenTickets = await ser.MydetailofTicket(ticketnumber);
             MyTickets = myOpenTickets;
-            changes = MyTickets.changes.OrderByDescending(x => x.timestamp).ToList();
+            changes = (MyTickets?.changes ?? new List<Change>()).OrderByDescending(x => x.timestamp).ToList();
             int i = 0;
             foreach (Change c in changes)
             {

@@ -58,7 +58,7 @@ namespace SeldeRa.ViewModel.Tickets
                     IsBusy = true;
                     if (!string.IsNullOrEmpty(MyTickets.resolution))
                     {
-                        if (await obj1.CloseTicket(MyTickets).ConfigureAwait(false))
+                        if (await obj1.CloseTicket(MyTickets).ConfigureAwait(true))
                         {
                             App.Current.MainPage = new NavigationPage(new View.Torratro_Home_pg(_navigation, Settings.fullName));
                         }
