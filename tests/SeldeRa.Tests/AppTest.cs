@@ -73,7 +73,7 @@ namespace SeldeRa.Tests
         {
             var ui = new UiContext();
             var busyChanges = new List<bool>();
-            viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "IsBusy") lock (busyChanges) busyChanges.Add(SynchronizationContext.Current == ui); };
+            viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "IsBusy") busyChanges.Add(SynchronizationContext.Current == ui); };
             var old = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(ui);
             command.Execute(null);
