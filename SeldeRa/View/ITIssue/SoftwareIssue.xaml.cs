@@ -1,13 +1,17 @@
+using SeldeRa.ViewModel.ITIssue;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace SeldeRa.View.ITIssue {
     
     
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class SoftwareIssue : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SoftwareIssue : ContentPage {
         
         public SoftwareIssue() {
-            this.InitializeComponent();
-            this.BindingContext = new SeldeRa.ViewModel.ITIssue.SoftwareIssueViewModel(this.Navigation);
-            this.Title = "Issue in Installed Software";
+            InitializeComponent();
+            BindingContext = new SoftwareIssueViewModel(Navigation);
+            Title = "Issue in Installed Software";
         }
     }
 }
