@@ -18,7 +18,7 @@ namespace SeldeRa
         private static readonly Authentication_ViewModel viewModel = new Authentication_ViewModel(Acr.DeviceInfo.DeviceInfo.App, Acr.DeviceInfo.DeviceInfo.Hardware);
         public static String GetUniqueID()
         {
-            string Forum_Android = "No Unique ID Get From Device";
+            string UniqueID = "No Unique ID Get From Device";
             if (Device.OS == TargetPlatform.iOS)
             {
                 return GetUniqueID_iOS_tbl();
@@ -27,7 +27,7 @@ namespace SeldeRa
             {
                 return GetUniqueID_Android_tbl();
             }
-            return Forum_Android;
+            return UniqueID;
         }
 
         public static String GetUniqueID_Android_tbl()

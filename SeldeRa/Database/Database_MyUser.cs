@@ -24,7 +24,7 @@ namespace SeldeRa.Database
       _connection.CreateTable<MyUser>();
     }
 
-    public List<MyUser> GetError_CodeLists()
+    public List<MyUser> GetMyUsersLists()
     {
       return (from t in _connection.Table<MyUser>()
               select t).OrderBy(MyUser => MyUser.FirstName).ToList();

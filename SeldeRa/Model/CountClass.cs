@@ -1,6 +1,6 @@
 namespace SeldeRa.Model
 {
-    public class CoutClass
+    public class CountClass
     {
         public int Count { get; set; }
     }

@@ -18,24 +18,19 @@ namespace SeldeRa.Services
         private static IEnumerable<Cookie> responseCookies;
         internal static string FormatDate(DateTime value)
         {
-            var timespanpart = value.ToString("yyyy-MM-dd HH:mm:ss");
-            var project = timespanpart.ToString();
-
-            return project;
-
+            return value.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         public async Task<TORRATROResponce> UpdateMyTicket(Model.TicketTemplateIND.Ticket ticket , string newSummary)
         {
             var InfoClass = new Model.TicketTemplateINDUpdate.TicketUpdate();
-            string projectobj = "\r\n" + DateTime.Now + " By " + Helpers.Settings.fullName + " From Mobile \r\n * ***********************************************\r\n";
-            InfoClass.summary = newSummary + projectobj +ticket.summary;
+            string stamp = "\r\n" + DateTime.Now + " By " + Helpers.Settings.fullName + " From Mobile \r\n * ***********************************************\r\n";
+            InfoClass.summary = newSummary + stamp +ticket.summary;
             InfoClass.status = ticket.status;
             InfoClass.custom_3 = "";
-            Model.TicketTemplateINDUpdate.TicketUpdate[] abc = { InfoClass };
             Model.TicketTemplateINDUpdate.TicketTemplateIndiaUpdate myinfo = new Model.TicketTemplateINDUpdate.TicketTemplateIndiaUpdate()
             {
-                Tickets = abc,
+                Tickets = new[] { InfoClass },
             };
 
             CookieContainer cookies = new CookieContainer();
@@ -50,7 +45,7 @@ namespace SeldeRa.Services
             }
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
@@ -62,7 +57,6 @@ namespace SeldeRa.Services
                 responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             }
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
             return JsonConvert.DeserializeObject<TORRATROResponce>(myresponsedata);
         }
@@ -70,19 +64,18 @@ namespace SeldeRa.Services
         public async Task<TORRATROResponce> CloseMyTicket(Model.TicketTemplateIND.Ticket ticket)
         {
             var InfoClass = new Model.TicketTemplateINDClose.TicketClose();
-            string projectobj = "\r\n\r\n************************************************\r\n" + DateTime.Now + " By " + Helpers.Settings.fullName + " From Mobile \r\n************************************************\r\n" ;
+            string stamp = "\r\n\r\n************************************************\r\n" + DateTime.Now + " By " + Helpers.Settings.fullName + " From Mobile \r\n************************************************\r\n" ;
             var status = new Model.TicketTemplateIND.Status();
             status.id = 320;
             status.state = "closed";
 
 
-            InfoClass.resolution = "\r\n" + ticket.resolution + projectobj;
+            InfoClass.resolution = "\r\n" + ticket.resolution + stamp;
             InfoClass.status = status;
             InfoClass.custom_3 = "";
-            Model.TicketTemplateINDClose.TicketClose[] abc = { InfoClass };
             Model.TicketTemplateINDClose.TicketTemplateIndiaClose myinfo = new Model.TicketTemplateINDClose.TicketTemplateIndiaClose()
             {
-                Tickets = abc,
+                Tickets = new[] { InfoClass },
             };
 
             CookieContainer cookies = new CookieContainer();
@@ -97,7 +90,7 @@ namespace SeldeRa.Services
             }
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
@@ -109,7 +102,6 @@ namespace SeldeRa.Services
                 responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             }
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
             return JsonConvert.DeserializeObject<TORRATROResponce>(myresponsedata);
         }
@@ -167,10 +159,9 @@ namespace SeldeRa.Services
                 owner = owner,
                 submitter = submitter
             };
-            Model.TicketTemplateINDCreate.Ticketcreate[] abc = { InfoClass };
             Model.TicketTemplateINDCreate.TicketTemplateIndiaCreate myinfo = new Model.TicketTemplateINDCreate.TicketTemplateIndiaCreate()
             {
-                Tickets = abc,
+                Tickets = new[] { InfoClass },
             };
 
             CookieContainer cookies = new CookieContainer();
@@ -184,7 +175,7 @@ namespace SeldeRa.Services
             }
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
@@ -194,7 +185,6 @@ namespace SeldeRa.Services
             var response = await client.PostAsync(Constants.BaseApiAddress + "api/service_desk/tickets", content);
 
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
             if (response.IsSuccessStatusCode)
             {
@@ -234,14 +224,13 @@ namespace SeldeRa.Services
             }
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets/" + ticketid + "?shaping=hd_category shaping  regular,owner limited,submitter limited,hd_ticket_change regular,hd_status regular,hd_ticket All";
 
             var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
             Model.TicketTemplateIND.TicketTemplateIndiaGet TORRATROInfo = null;
 
@@ -269,14 +258,13 @@ namespace SeldeRa.Services
 
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=submitter.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
 
             var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
             Model.TicketTemplateIND.TicketTemplateIndiaGet TORRATROInfo = null;
 
@@ -304,14 +292,13 @@ namespace SeldeRa.Services
 
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
 
             var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
             Model.TicketTemplateIND.TicketTemplateIndiaGet TORRATROInfo = null;
 
@@ -346,11 +333,11 @@ namespace SeldeRa.Services
             responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
-            IEnumerable<string> hearplist;
+            IEnumerable<string> csrfTokens;
 
-            if (response.Headers.TryGetValues("x-dell-csrf-token", out hearplist))
+            if (response.Headers.TryGetValues("x-dell-csrf-token", out csrfTokens))
             {
-                Settings.csrf_token = hearplist.First();
+                Settings.csrf_token = csrfTokens.First();
             }
 
             return JsonConvert.DeserializeObject<Model.TORRATRO_LoginResponse>(myresponsedata);
@@ -370,22 +357,21 @@ namespace SeldeRa.Services
 
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token.ToString());
+            client.DefaultRequestHeaders.Add("x-dell-csrf-token", Helpers.Settings.csrf_token);
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&use_count_only";
 
             var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-            var respheaddata = response.Headers;
 
-            Model.CoutClass TORRATROInfo = null;
+            Model.CountClass TORRATROInfo = null;
 
             if (response.IsSuccessStatusCode)
             {
                 responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
 
-                TORRATROInfo = JsonConvert.DeserializeObject<Model.CoutClass>(result);
+                TORRATROInfo = JsonConvert.DeserializeObject<Model.CountClass>(result);
             }
 
             return TORRATROInfo?.Count ?? 0;

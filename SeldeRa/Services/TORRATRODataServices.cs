@@ -103,7 +103,7 @@ namespace SeldeRa.Services
 
         public async Task<bool> SendMail(IssueCategory issueCategory, string issueType, IssuePriority Priority)
         {
-            bool retrunValue = false;
+            bool returnValue = false;
             var result = await Application.Current.MainPage.DisplayAlert("Confirmation!! / સંદેશો મોકલતા પેહલાનું પુષ્ટિકરણ",
                     "Dear User/પ્રિય વપરાશકર્તા,\nDo you really want to create ticket?\nશું તમે ખરેખર ટિકિટ બનાવવા માંગો છો? \n", "Ok", "Cancel");
             if (result == true)
@@ -142,53 +142,53 @@ namespace SeldeRa.Services
                     await Application.Current.MainPage.DisplayAlert("Alert", 
                         $"Ticket has been created,\nYou can check your all open tickets in \'My Open Tickets\' tab," +
                         $"\n\nYour Ticket Number is: {result_data.IDs[0]}", "OK");
-                    retrunValue = true;
+                    returnValue = true;
                 }
                 else
                 {
                     await Application.Current.MainPage.DisplayAlert("Problem in Creating Ticket", $" {result_data.errorDescription}", "OK");
-                    retrunValue = false;
+                    returnValue = false;
                 }
             }
 
-            return retrunValue;
+            return returnValue;
         }
         public async Task<bool> UpdateEdit(TicketTemplateIND.Ticket ticket,string newSummary)
         {
-            bool retrunValue = false;
+            bool returnValue = false;
             var apiService = new ApiServices();
             var result_data = await apiService.UpdateMyTicket(ticket, newSummary);
             if (result_data.Result == "Success")
             {
                 await Application.Current.MainPage.DisplayAlert("Alert","Ticket Summary has been Updated","OK");
-                retrunValue = true;
+                returnValue = true;
             }
             else
             {
                 await Application.Current.MainPage.DisplayAlert("Problem in Creating Ticket", $" {result_data.errorDescription}", "OK");
-                retrunValue = false;
+                returnValue = false;
             }
 
-            return retrunValue;
+            return returnValue;
         }
 
         public async Task<bool> CloseTicket(TicketTemplateIND.Ticket ticket)
         {
-            bool retrunValue = false;
+            bool returnValue = false;
             var apiService = new ApiServices();
             var result_data = await apiService.CloseMyTicket(ticket);
             if (result_data.Result == "Success")
             {
                 await Application.Current.MainPage.DisplayAlert("Alert", "Ticket has been Closed, but you can able to view past tickets from IT Request Portal", "OK");
-                retrunValue = true;
+                returnValue = true;
             }
             else
             {
                 await Application.Current.MainPage.DisplayAlert("Problem in Creating Ticket", $" {result_data.errorDescription}", "OK");
-                retrunValue = false;
+                returnValue = false;
             }
 
-            return retrunValue;
+            return returnValue;
         }
     
         public async Task<IEnumerable<TicketTemplateIND.Ticket>> ListofAllMyOpenTickets()
@@ -244,7 +244,7 @@ namespace SeldeRa.Services
 
         public async Task<bool> SendMailTORRATRO(IssueCategory Category, string issueType, string Priority)
         {
-            bool retrunValue = false;
+            bool returnValue = false;
             var result = await Application.Current.MainPage.DisplayAlert("Confirmation!! / સંદેશો મોકલતા પેહલાનું પુષ્ટિકરણ",
                     "Dear User/પ્રિય વપરાશકર્તા,\nDo you really want to create ticket?\nશું તમે ખરેખર ટિકિટ બનાવવા માંગો છો? \n", "Ok", "Cancel");
             if (result == true)
@@ -283,7 +283,7 @@ namespace SeldeRa.Services
                     await Application.Current.MainPage.DisplayAlert("Alert",
                         $"Ticket has been created,\nYou can check your all open tickets in \'My Open Tickets\' tab," +
                         $"\n\nYour Ticket Number is: {result_data.IDs[0]}", "OK");
-                    retrunValue = true;
+                    returnValue = true;
                 }
                 else
                 {
@@ -291,7 +291,7 @@ namespace SeldeRa.Services
                 }
             }
 
-            return retrunValue;
+            return returnValue;
         }
 
         public async Task<string> GetmesageresponceAsync(string myresponse)

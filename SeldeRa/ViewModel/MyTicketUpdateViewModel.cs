@@ -15,7 +15,7 @@ namespace SeldeRa.ViewModel
         string oldsummery;
 
         public event PropertyChangedEventHandler PropertyChanged;
-        Services.TORRATRODataServices obj1 = new Services.TORRATRODataServices();
+        Services.TORRATRODataServices dataServices = new Services.TORRATRODataServices();
 
         public Model.TicketTemplateIND.Ticket _MyTickets;
         public bool _IsBusy;
@@ -65,7 +65,7 @@ namespace SeldeRa.ViewModel
                 {
                     IsBusy = true;
                     if (!string.IsNullOrEmpty(newSummary)) {
-                        if (await obj1.UpdateEdit(MyTickets, _newSummary).ConfigureAwait(true))
+                        if (await dataServices.UpdateEdit(MyTickets, _newSummary).ConfigureAwait(true))
                         {
                             App.Current.MainPage = new NavigationPage(new View.Torratro_Home_pg(_navigation, Settings.fullName));
                         }                    

@@ -15,7 +15,7 @@ namespace SeldeRa.ViewModel
         string CATEGORY;
 
         public event PropertyChangedEventHandler PropertyChanged;
-        Services.TORRATRODataServices obj1 = new Services.TORRATRODataServices();
+        Services.TORRATRODataServices dataServices = new Services.TORRATRODataServices();
 
         public IEnumerable<Model.TicketTemplateIND.Ticket> _MyTickets;
         public bool _IsBusy;

@@ -17,7 +17,7 @@ namespace SeldeRa.ViewModel
         public int TicketID;
 
         public event PropertyChangedEventHandler PropertyChanged;
-        Services.TORRATRODataServices obj1 = new Services.TORRATRODataServices();
+        Services.TORRATRODataServices dataServices = new Services.TORRATRODataServices();
 
         public Model.TicketTemplateIND.Ticket _MyTickets;
         public List<Change> _changes;

@@ -46,7 +46,7 @@ namespace SeldeRa.Tests
             register.password = "abc-pass";
             register.RegisterCommand.Execute(null);
             Assert.Equal("You are Registered Successfully", Field<Label>(Assert.IsType<LoginPageAPI>(Shown), "login_result").Text);
-            var stored = Assert.Single(new Database_MyUser().GetError_CodeLists());
+            var stored = Assert.Single(new Database_MyUser().GetMyUsersLists());
             Assert.Equal(("abc1234", "Anita", "Bose", "9876543210", "Android", DeviceInfo.Hardware.DeviceId, "IT"),
                 (stored.userName, stored.FirstName, stored.LastName, stored.PhoneNumber, stored.OSName, stored.UniqueID, stored.Department));
             Assert.Equal(("abc1234", "abc-pass"), (Settings.userName, Settings.password));
@@ -92,7 +92,7 @@ namespace SeldeRa.Tests
                 new MyUser { userName = "b2", FirstName = "Amy", UserRole = "LINE" },
                 new MyUser { userName = "c3", FirstName = "Bob", UserRole = "GUEST" },
             });
-            Assert.Equal(new[] { "Amy", "Bob", "Zed" }, users.GetError_CodeLists().Select(u => u.FirstName));
+            Assert.Equal(new[] { "Amy", "Bob", "Zed" }, users.GetMyUsersLists().Select(u => u.FirstName));
             Assert.Equal(new[] { "Amy", "Zed" }, users.GetFirstRecord_MyUserLineIncharge_tbl().Select(u => u.FirstName));
             users.EditMyUserList(new List<MyUser> { new MyUser { userName = "c3", FirstName = "Bob", UserRole = "ADMIN" } });
             Assert.Equal(new[] { "Bob", "Zed" }, users.GetFirstRecord_MyUsersAdmin_tbl().Select(u => u.FirstName));

@@ -119,7 +119,7 @@ namespace SeldeRa.Tests
             Call(Shown, "LogoutMenuItem_Clicked", null, EventArgs.Empty);
             Assert.Equal("Logout Successfully", Field<Label>(Assert.IsType<LoginPageAPI>(Shown), "login_result").Text);
             Assert.Equal(("", "", ""), (Settings.userName, Settings.password, Settings.fullName));
-            Assert.Empty(users.GetError_CodeLists());
+            Assert.Empty(users.GetMyUsersLists());
         }
     }
 }

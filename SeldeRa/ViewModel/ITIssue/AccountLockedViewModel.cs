@@ -14,7 +14,7 @@ namespace SeldeRa.ViewModel.ITIssue
         string CATEGORY;
 
         public event PropertyChangedEventHandler PropertyChanged;
-        Services.TORRATRODataServices obj1 = new Services.TORRATRODataServices();
+        Services.TORRATRODataServices dataServices = new Services.TORRATRODataServices();
 
         public bool _IsBusy;
         public bool _popupVisibility;
@@ -49,20 +49,18 @@ namespace SeldeRa.ViewModel.ITIssue
                 return new Command(async () =>
                 {
                     IsBusy = true;
-                    IssueCategory _issueCategory = new IssueCategory();
-                    _issueCategory = new IssueCategory
+                    IssueCategory _issueCategory = new IssueCategory
                     {
                         ID = 4144,
                         Issue_Category = "Service::VPN"
                     };
 
-                    IssuePriority _issuePriority = new IssuePriority();
-                    _issuePriority = new IssuePriority
+                    IssuePriority _issuePriority = new IssuePriority
                     {
                         ID = 256,
                         Issue_Priority = "Medium",
                     };
-                    await obj1.SendMail(_issueCategory, "VPN Account Issue/Disable", _issuePriority);
+                    await dataServices.SendMail(_issueCategory, "VPN Account Issue/Disable", _issuePriority);
                     IsBusy = false;
                 });
             }
@@ -95,15 +93,13 @@ namespace SeldeRa.ViewModel.ITIssue
         public async void MyAccountLocked()
         {
             var ser = new Services.TORRATRODataServices();
-            IssueCategory _issueCategory = new IssueCategory();
-            _issueCategory = new IssueCategory
+            IssueCategory _issueCategory = new IssueCategory
             {
                 ID = 3926,
                 Issue_Category = "Service::Password / Account locked"
             };
 
-            IssuePriority _issuePriority = new IssuePriority();
-            _issuePriority = new IssuePriority
+            IssuePriority _issuePriority = new IssuePriority
             {
                 ID = 254,
                 Issue_Priority = "High",

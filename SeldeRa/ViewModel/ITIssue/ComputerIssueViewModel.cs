@@ -165,8 +165,6 @@ namespace SeldeRa.ViewModel.ITIssue
                       "Cancel");
                 if (result == true)
                 {
-                    var SeleectedTypeofIssue = _TypeofIssuePiker.ToList()[_TypeofIssueIndex].IssueName;
-                    var SeleectedIssuePriority = _IssuePriorityPiker.ToList()[_IssuePriorityIndex].Issue_Priority;
                     IT_IssueModel modelIssue = new IT_IssueModel();
                     modelIssue.issueMainCategory = issueCategory.FirstOrDefault();
                     modelIssue.issueSubCategory = _TypeofIssuePiker.ToList()[_TypeofIssueIndex];

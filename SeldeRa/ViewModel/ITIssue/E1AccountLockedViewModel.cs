@@ -123,10 +123,8 @@ namespace SeldeRa.ViewModel.ITIssue
             else
             {
                 TORRATRODataServices obj = new TORRATRODataServices();
-                IssueCategory issueCategory = new IssueCategory();
-                issueCategory = new IssueCategory { ID = 3926, Issue_Category = "Service::Password / Account locked" };
-                IssuePriority issuePriority = new IssuePriority();
-                issuePriority = new IssuePriority { ID = 254, Issue_Priority = "High" };
+                IssueCategory issueCategory = new IssueCategory { ID = 3926, Issue_Category = "Service::Password / Account locked" };
+                IssuePriority issuePriority = new IssuePriority { ID = 254, Issue_Priority = "High" };
                 IsBusy = true;
                 var ticket = await obj.SendMail(issueCategory, "E1 Account has been locked for Other User : " + _IssueDescription, issuePriority);
                 if (ticket)

@@ -22,7 +22,7 @@ namespace SeldeRa.ViewModel.ITIssue
 
         #endregion
 
-        TORRATRODataServices obj1 = new TORRATRODataServices();
+        TORRATRODataServices dataServices = new TORRATRODataServices();
 
         #endregion
 
@@ -66,11 +66,9 @@ namespace SeldeRa.ViewModel.ITIssue
                 return new Command(async () =>
                 {
                     IsBusy = true;
-                        IssueCategory issueCategory = new IssueCategory();
-                        issueCategory = new IssueCategory { ID = 2603, Issue_Category = "Troubleshooting::E1" };
-                        IssuePriority issuePriority = new IssuePriority();
-                        issuePriority = new IssuePriority { ID = 255, Issue_Priority = "Medium" };
-                        var ticket = await obj1.SendMail(issueCategory, "Poor Performance of E1", issuePriority);
+                        IssueCategory issueCategory = new IssueCategory { ID = 2603, Issue_Category = "Troubleshooting::E1" };
+                        IssuePriority issuePriority = new IssuePriority { ID = 255, Issue_Priority = "Medium" };
+                        var ticket = await dataServices.SendMail(issueCategory, "Poor Performance of E1", issuePriority);
                         if (ticket)
                         {
                             Application.Current.MainPage = new NavigationPage(new Torratro_Home_pg(nav, Settings.fullName));

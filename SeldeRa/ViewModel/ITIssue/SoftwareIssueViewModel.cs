@@ -141,11 +141,9 @@ namespace SeldeRa.ViewModel.ITIssue
             }
             else
             {
-                var max_reach = await Application.Current.MainPage.DisplayAlert("Confirmation!! / સંદેશો મોકલતા પેહલાનું પુષ્ટિકરણ", "Dear User/પ્રિય વપરાશકર્તા,\nDo you really want to create ticket?\nશું તમે ખરેખર ટિકિટ બનાવવા માંગો છો? \n", "Ok", "Cancel");
-                if (max_reach == true)
+                var confirmed = await Application.Current.MainPage.DisplayAlert("Confirmation!! / સંદેશો મોકલતા પેહલાનું પુષ્ટિકરણ", "Dear User/પ્રિય વપરાશકર્તા,\nDo you really want to create ticket?\nશું તમે ખરેખર ટિકિટ બનાવવા માંગો છો? \n", "Ok", "Cancel");
+                if (confirmed == true)
                 {
-                    var typeofissue = _TypeofIssuePiker.ToList()[_TypeofIssueIndex].IssueName;
-                    var Prio = _IssuePriorityPiker.ToList()[_IssuePriorityIndex].Issue_Priority;
 
                     IT_IssueModel _inputData = new IT_IssueModel();
 

@@ -15,7 +15,7 @@ namespace SeldeRa.ViewModel.Tickets
         string oldsummery;
 
         public event PropertyChangedEventHandler PropertyChanged;
-        Services.TORRATRODataServices obj1 = new Services.TORRATRODataServices();
+        Services.TORRATRODataServices dataServices = new Services.TORRATRODataServices();
 
         public Model.TicketTemplateIND.Ticket _MyTickets;
         public bool _IsBusy;
@@ -58,7 +58,7 @@ namespace SeldeRa.ViewModel.Tickets
                     IsBusy = true;
                     if (!string.IsNullOrEmpty(MyTickets.resolution))
                     {
-                        if (await obj1.CloseTicket(MyTickets).ConfigureAwait(true))
+                        if (await dataServices.CloseTicket(MyTickets).ConfigureAwait(true))
                         {
                             App.Current.MainPage = new NavigationPage(new View.Torratro_Home_pg(_navigation, Settings.fullName));
                         }
