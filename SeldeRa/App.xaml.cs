@@ -20,7 +20,7 @@ namespace SeldeRa
         public App(bool permission_flag = true)
         {
             InitializeComponent();
-            SetMainPageAsync(permission_flag);
+            SetMainPageAsync(permission_flag).GetAwaiter().GetResult();
         }
 
         private void RedirectPage()

@@ -35,7 +35,7 @@ namespace SeldeRa.Services
 
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             var baseAddress = Constants.BaseApiAddress;
@@ -50,7 +50,7 @@ namespace SeldeRa.Services
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var response = await client.PutAsync(Constants.BaseApiAddress + "api/service_desk/tickets/" + ticket.id, content);
+            using var response = await client.PutAsync(Constants.BaseApiAddress + "api/service_desk/tickets/" + ticket.id, content);
 
             if (response.IsSuccessStatusCode)
             {
@@ -80,7 +80,7 @@ namespace SeldeRa.Services
 
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             var baseAddress = Constants.BaseApiAddress;
@@ -95,7 +95,7 @@ namespace SeldeRa.Services
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(myinfo));
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var response = await client.PutAsync(Constants.BaseApiAddress + "api/service_desk/tickets/" + ticket.id, content);
+            using var response = await client.PutAsync(Constants.BaseApiAddress + "api/service_desk/tickets/" + ticket.id, content);
 
             if (response.IsSuccessStatusCode)
             {
@@ -166,7 +166,7 @@ namespace SeldeRa.Services
 
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
@@ -182,7 +182,7 @@ namespace SeldeRa.Services
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
 
 
-            var response = await client.PostAsync(Constants.BaseApiAddress + "api/service_desk/tickets", content);
+            using var response = await client.PostAsync(Constants.BaseApiAddress + "api/service_desk/tickets", content);
 
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
@@ -215,7 +215,7 @@ namespace SeldeRa.Services
         {
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
@@ -228,7 +228,7 @@ namespace SeldeRa.Services
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets/" + ticketid + "?shaping=hd_category shaping  regular,owner limited,submitter limited,hd_ticket_change regular,hd_status regular,hd_ticket All";
 
-            var response = await client.GetAsync(new Uri(URI));
+            using var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
@@ -248,7 +248,7 @@ namespace SeldeRa.Services
         {
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
@@ -262,7 +262,7 @@ namespace SeldeRa.Services
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=submitter.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
 
-            var response = await client.GetAsync(new Uri(URI));
+            using var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
@@ -282,7 +282,7 @@ namespace SeldeRa.Services
         {
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
@@ -296,7 +296,7 @@ namespace SeldeRa.Services
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&shaping=hd_category shaping  regular,owner limited,submitter limited,hd_status regular,hd_ticket All&sorting=created desc&paging=limit 50";
 
-            var response = await client.GetAsync(new Uri(URI));
+            using var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
@@ -317,7 +317,7 @@ namespace SeldeRa.Services
 
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             LoginModel loginModel = new LoginModel()
             {
@@ -329,7 +329,7 @@ namespace SeldeRa.Services
             content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
 
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            var response = await client.PostAsync(Constants.BaseApiAddress + "ams/shared/api/security/login", content);
+            using var response = await client.PostAsync(Constants.BaseApiAddress + "ams/shared/api/security/login", content);
             responseCookies = cookies.GetCookies(new Uri(Constants.BaseApiAddress)).Cast<Cookie>();
             string myresponsedata = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
@@ -347,7 +347,7 @@ namespace SeldeRa.Services
         {
             CookieContainer cookies = new CookieContainer();
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = cookies, UseCookies = true };
-            var client = new HttpClient(handler);
+            using var client = new HttpClient(handler);
 
             responseCookies.ToList().First();
             foreach (var cookie in responseCookies)
@@ -361,7 +361,7 @@ namespace SeldeRa.Services
             client.DefaultRequestHeaders.Add("x-dell-api-version", "5");
             var URI = Constants.BaseApiAddress + "api/service_desk/tickets?filtering=owner.user_name eq " + Helpers.Settings.userName + ",status.state neq closed&use_count_only";
 
-            var response = await client.GetAsync(new Uri(URI));
+            using var response = await client.GetAsync(new Uri(URI));
 
             string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 

@@ -30,7 +30,11 @@ namespace SeldeRa.View
             Helpers.Settings.fullName = string.Empty;
             Helpers.Settings.ClearAllData();
 
-            Navigation.PushAsync(new SeldeRa.View.APILoginProcess.LoginPageAPI("Logout Successfully"));
+            Application.Current.MainPage = new NavigationPage(new SeldeRa.View.APILoginProcess.LoginPageAPI("Logout Successfully"))
+            {
+                BarTextColor = Color.White,
+                BarBackgroundColor = Color.FromHex("7F072B")
+            };
         }
 
 

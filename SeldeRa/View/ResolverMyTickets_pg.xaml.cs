@@ -29,7 +29,11 @@ namespace SeldeRa.View
             Helpers.Settings.fullName = String.Empty;
             Helpers.Settings.ClearAllData();
 
-            Navigation.PushAsync(new APILoginProcess.LoginPageAPI("Logout Successfully"), true); //Go to login page.
+            Application.Current.MainPage = new NavigationPage(new APILoginProcess.LoginPageAPI("Logout Successfully")) //Go to login page.
+            {
+                BarTextColor = Color.White,
+                BarBackgroundColor = Color.FromHex("7F072B")
+            };
         }
 
         async void ListViewSelectionChanged(System.Object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

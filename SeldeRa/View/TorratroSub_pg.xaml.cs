@@ -22,7 +22,11 @@ namespace SeldeRa.View
             Settings.password = string.Empty;
             Settings.MyEmail = string.Empty;
             Settings.fullName = string.Empty;
-            Navigation.PushAsync(new SeldeRa.View.APILoginProcess.LoginPageAPI("Logout Successfully"));
+            Application.Current.MainPage = new NavigationPage(new SeldeRa.View.APILoginProcess.LoginPageAPI("Logout Successfully"))
+            {
+                BarTextColor = Color.White,
+                BarBackgroundColor = Color.FromHex("7F072B")
+            };
         }
 
         public void OnCliked_Computerissue(object sender, System.EventArgs e)

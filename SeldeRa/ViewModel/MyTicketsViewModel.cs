@@ -62,7 +62,7 @@ namespace SeldeRa.ViewModel
                 return new Command(async () =>
                 {
                     IsRefreshing = true;
-                    OnCliked_MyTickets();
+                    await OnCliked_MyTickets();
                     IsRefreshing = false;
                 });
             }

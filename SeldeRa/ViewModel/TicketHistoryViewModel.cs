@@ -7,6 +7,7 @@ using Xamarin.Forms;
 using SeldeRa.Helpers;
 using System.Linq;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace SeldeRa.ViewModel
 {
@@ -85,12 +86,12 @@ namespace SeldeRa.ViewModel
                 return new Command(async () =>
                 {
                     IsRefreshing = true;
-                    OnCliked_MyTickets(TicketID);
+                    await OnCliked_MyTickets(TicketID);
                     IsRefreshing = false;
                 });
             }
         }
-        public async void OnCliked_MyTickets(int ticketnumber)
+        public async Task OnCliked_MyTickets(int ticketnumber)
         {
             var ser = new Services.TORRATRODataServices();
             IsBusy = true;

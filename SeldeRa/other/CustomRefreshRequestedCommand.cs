@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using SeldeRa.ViewModel;
 using Telerik.XamarinForms.DataControls.ListView.Commands;
 using Xamarin.Forms;
@@ -19,9 +20,9 @@ namespace SeldeRa.other
         public override void Execute(object parameter)
         {
             // perform refresh and then provide response
-            Device.BeginInvokeOnMainThread(() =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                (this.Owner?.BindingContext as ResolverMyTicketsViewModel)?.OnCliked_MyTickets();
+                await ((this.Owner?.BindingContext as ResolverMyTicketsViewModel)?.OnCliked_MyTickets() ?? Task.CompletedTask);
                 this.Owner?.EndRefresh(false);
             });
         }

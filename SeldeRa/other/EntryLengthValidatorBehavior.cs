@@ -21,7 +21,7 @@ namespace SeldeRa.other
 		{
 			var entry = (Entry)sender;
 
-			if (entry.Text.Length > MaxLength)
+			if (entry.Text?.Length > MaxLength)
 			{
 				var val = entry.Text;
 				val = val.Remove((val.Length - 1));

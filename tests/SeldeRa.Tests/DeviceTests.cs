@@ -61,6 +61,7 @@ namespace SeldeRa.Tests
             Assert.Equal("Alexandr", entry.Text);
             entry.Text = "Anita";
             Assert.Equal("Anita", entry.Text);
+            entry.Text = null;
         }
 
         [Fact]

@@ -26,6 +26,8 @@ namespace SeldeRa.Tests
             Call(Shown, "OnCliked_IssueReport", null, EventArgs.Empty);
             Call(Shown, form, null, EventArgs.Empty);
             dynamic issue = Shown.BindingContext;
+            dynamic unbound = Activator.CreateInstance(((object)issue).GetType(), Shown.Navigation);
+            unbound.IssueDescription = "Typed before any binding";
             issue.TypeofIssueIndex = 0;
             issue.IssuePriorityIndex = 2;
             if (form == "OnCliked_PrinterIssue")
@@ -105,8 +107,10 @@ namespace SeldeRa.Tests
             Call(Shown, "OnCliked_AccountIssue", null, EventArgs.Empty);
             var home = Application.Current.MainPage;
             Answer("Ok");
-            ((AccountLockedViewModel)Shown.BindingContext).MyAccountLockedcommand.Execute(null);
-            await WaitFor(() => Application.Current.MainPage != home);
+            locked = (AccountLockedViewModel)Shown.BindingContext;
+            locked.MyAccountLockedcommand.Execute(null);
+            Assert.True(locked.IsBusy);
+            await WaitFor(() => Application.Current.MainPage != home && !locked.IsBusy);
 
             Assert.Equal(new[]
             {

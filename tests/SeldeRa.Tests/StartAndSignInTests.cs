@@ -116,7 +116,9 @@ namespace SeldeRa.Tests
             var users = new Database_MyUser();
             users.AddSingleMyUser(new MyUser { userName = "abc1234", FirstName = "Anita" });
             if (opened != null) Call(Shown, opened, null, EventArgs.Empty);
+            var signedIn = Application.Current.MainPage;
             Call(Shown, "LogoutMenuItem_Clicked", null, EventArgs.Empty);
+            Assert.NotSame(signedIn, Application.Current.MainPage);
             Assert.Equal("Logout Successfully", Field<Label>(Assert.IsType<LoginPageAPI>(Shown), "login_result").Text);
             Assert.Equal(("", "", ""), (Settings.userName, Settings.password, Settings.fullName));
             Assert.Empty(users.GetMyUsersLists());

@@ -44,7 +44,8 @@ namespace SeldeRa.Tests
 
             var latest = await Report("Latest");
             list.RefreshCommand.Execute(null);
-            await WaitFor(() => list.MyTickets.First().id == latest.id);
+            Assert.True(list.IsRefreshing);
+            await WaitFor(() => list.MyTickets.First().id == latest.id && !list.IsRefreshing);
 
             var chosen = list.MyTickets.First();
             var listView = new ListView { SelectedItem = chosen };
@@ -117,6 +118,10 @@ namespace SeldeRa.Tests
             Assert.Equal(new[] { "Changed ticket Summary.", "Ticket Created" }, history.changes.Select(c => c.description));
             Assert.Equal(new[] { false, true }, history.changes.Select(c => c.CommentVisibility));
             Assert.Equal("Screen is blank", history.changes[1].comment);
+            await services.UpdateEdit(ticket, "Now it is dark");
+            history.RefreshCommand.Execute(null);
+            Assert.True(history.IsRefreshing);
+            await WaitFor(() => history.changes.Count == 3 && !history.IsRefreshing);
 
             Settings.csrf_token = "stale";
             var refused = (TicketHistoryViewModel)new TicketHistory_pg(Shown.Navigation, ticket).BindingContext;

@@ -39,7 +39,11 @@ namespace SeldeRa.View.ITIssue
             Settings.MyEmail = string.Empty;
             Settings.fullName = string.Empty;
 
-            Navigation.PushAsync(new LoginPageAPI("Logout Successfully"));
+            Application.Current.MainPage = new NavigationPage(new LoginPageAPI("Logout Successfully"))
+            {
+                BarTextColor = Color.White,
+                BarBackgroundColor = Color.FromHex("7F072B")
+            };
         }
         private void ClosePopup(object sender, EventArgs e)
         {

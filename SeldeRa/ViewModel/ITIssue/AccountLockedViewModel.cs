@@ -1,6 +1,7 @@
 using SeldeRa.Services;
 using System;
 using System.ComponentModel;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using SeldeRa.Helpers;
@@ -73,7 +74,7 @@ namespace SeldeRa.ViewModel.ITIssue
                 return new Command(async () =>
                 {
                     IsBusy = true;
-                    MyAccountLocked();
+                    await MyAccountLocked();
                     IsBusy = false;
                 });
             }
@@ -90,7 +91,7 @@ namespace SeldeRa.ViewModel.ITIssue
                 });
             }
         }
-        public async void MyAccountLocked()
+        public async Task MyAccountLocked()
         {
             var ser = new Services.TORRATRODataServices();
             IssueCategory _issueCategory = new IssueCategory

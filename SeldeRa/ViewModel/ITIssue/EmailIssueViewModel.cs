@@ -118,7 +118,7 @@ namespace SeldeRa.ViewModel.ITIssue
             set
             {
                 _IssueDescription = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("_IssuePriorityPiker"));
+                OnPropertyChanged(nameof(IssuePriorityPiker));
                 OnPropertyChanged(nameof(IssueDescription));
             }
             get

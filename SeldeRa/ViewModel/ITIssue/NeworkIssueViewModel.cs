@@ -115,7 +115,7 @@ namespace SeldeRa.ViewModel.ITIssue
             set
             {
                 _IssueDescription = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("_IssuePriorityPiker"));
+                OnPropertyChanged("IssuePriorityPiker");
                 OnPropertyChanged("IssueDescription");
             }
         }
